@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+
+namespace Obsalin
+{
+    public class AppSession
+    {
+        public string Code { get; set; }
+        public string Name { get; set; }
+        public string LastProcess { get; set; }
+        public string SearchKeyword { get; set; }
+        public string Category { get; set; }
+        public int TargetLimit { get; set; }
+        public bool IsDebug { get; set; }
+        public bool IsLoadImage { get; set; }
+        public int Page { get; set; }
+        public int ScrollKe { get; set; }
+        public bool IsProcessing { get; set; }
+        public bool IsStopScroll { get; set; }
+        public AppSettings Config { get; set; }
+        public List<LeadTarget> Targets { get; set; }
+        public List<Lead> Results { get; set; }
+        public List<Log> Logs { get; set; }
+        public List<string> ListIds { get; set; }
+        public List<string> ListIdsStr { get; set; }
+        public int JmlInsert { get; set; }
+        public int JmlUpdate { get; set; }
+        public int JmlIgnored { get; set; }
+        public DateTime LastUpdate { get; set; }
+
+        /// <summary>
+        /// Lists start empty, not null, and counters at zero, so a run can add and count without
+        /// null checks.
+        /// </summary>
+        public AppSession(string code, string name, AppSettings cfg)
+        {
+            this.Code = code;
+            this.Name = name;
+            this.LastProcess = "";
+            this.SearchKeyword = "";
+            this.Category = "";
+            this.TargetLimit = 10;
+            this.IsDebug = false;
+            this.IsLoadImage = false;
+            // Page and ScrollKe count from 1.
+            this.Page = 1;
+            this.ScrollKe = 1;
+            this.IsProcessing = false;
+            this.IsStopScroll = false;
+            this.Config = cfg;
+            this.Targets = new List<LeadTarget>();
+            this.Results = new List<Lead>();
+            this.Logs = new List<Log>();
+            this.ListIds = new List<string>();
+            this.ListIdsStr = new List<string>();
+            this.JmlInsert = 0;
+            this.JmlUpdate = 0;
+            this.JmlIgnored = 0;
+            // Kept in UTC here and in SetData; convert before showing local time.
+            this.LastUpdate = DateTime.UtcNow;
+        }
+
+        /// <summary>
+        /// Takes the caller's lists themselves, so later changes to them show here; null leaves
+        /// that list null. Ids, counters and paging stay as they were.
+        /// </summary>
+        public void SetData(List<Lead> results, List<Log> logs)
+        {
+            this.Results = results;
+            this.Logs = logs;
+            this.LastUpdate = DateTime.UtcNow;
+        }
+    }
+}
