@@ -46,7 +46,7 @@ namespace Obsalin
         {
             if (!string.IsNullOrEmpty(Session.Config.FilterUrls))
             {
-                var filterUrls = Session.Config.FilterUrls.Split(global::Module1.SERT("镚", 1888392482), StringSplitOptions.None);
+                var filterUrls = Session.Config.FilterUrls.Split(new[] { global::Module1.SERT("镚", 1888392482) }, StringSplitOptions.None);
                 Browser.InitFilterUrl(filterUrls, CoreWebView2WebResourceContext.All);
             }
         }
@@ -69,7 +69,7 @@ namespace Obsalin
             timerSaveSetting.Enabled = false;
             timerSaveToDb.Enabled = false;
 
-            Session.LastUpdate = DateTime.Now;
+            Session.LastUpdate = DateTime.UtcNow;
 
             SaveSession(false);
         }
