@@ -10,7 +10,7 @@ namespace Obsalin
 {
     public partial class FrmBoardComUa : FrmWithCallBack
     {
-        private void UpdateButtonStates()
+        private void ApplyLastProcess()
         {
             BtnContinue.Visible = false;
             if (Session.LastProcess == "Y")
@@ -51,7 +51,7 @@ namespace Obsalin
             }
         }
 
-        private void ApplyProcessingState()
+        private void ApplyIdleState()
         {
             Session.IsStopScroll = true;
             Session.IsProcessing = false;

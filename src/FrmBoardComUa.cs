@@ -32,7 +32,7 @@ namespace Obsalin
             Result.Datas = Session.Results;
             ApplyFilterUrls();
             HideWaitingIndicator();
-            UpdateButtonStates();
+            ApplyLastProcess();
         }
 
         public void ResetCount()
@@ -83,20 +83,20 @@ namespace Obsalin
                 if (IsDisposed)
                     return;
             }
-            ApplyProcessingState();
+            ApplyIdleState();
         }
 
         private void BtnProses_Click(object sender, EventArgs e)
         {
             if (Session.IsProcessing)
             {
-                // The run ends after the current target; ApplyProcessingState enables the button again.
+                // The run ends after the current target; ApplyIdleState enables the button again.
                 Session.IsProcessing = false;
                 BtnProses.Enabled = false;
                 return;
             }
             Session.LastProcess = "Y";
-            UpdateButtonStates();
+            ApplyLastProcess();
         }
 
         private void timerSaveSetting_Tick(object sender, EventArgs e)
